@@ -1,0 +1,36 @@
+using UnityEngine;
+
+namespace EvnoTra
+{
+    /// <summary>
+    /// Forwards initialisation and refresh calls to every UIFactory row.
+    /// </summary>
+    public class UIFactoriesManager : Singleton<UIFactoriesManager>
+    {
+        public IconsBurster CurrencyBurster;
+
+        public UIFactory[] UIFactories;
+
+        public UIUpgrade[] UIUpgrades;
+
+        private void Start()
+        {
+            // ReSharper disable once ForCanBeConvertedToForeach
+            foreach (var uiFactory in UIFactories) uiFactory.InitializeUI();
+        }
+        public void DisplayProfitsByIconsBurst(double value, int amount)
+        {
+            CurrencyBurster.BurstIcons(value, amount);
+            // The coin sound plays only when the Work panel is showing; the icons burst either
+            // way.
+            if (Singleton<UIPanelsManager>.Instance.GetActivePanelType() == PanelType.Work)
+                Singleton<AudioManager>.Instance.PlayCoin();
+        }
+
+        public void UpdateUIs()
+        {
+            // ReSharper disable once ForCanBeConvertedToForeach
+            foreach (var uiFactory in UIFactories) uiFactory.UpdateUI();
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+using EvnoTraTween;
+
+namespace EvnoTra
+{
+    public class UIInfoPanel : MonoBehaviour
+    {
+        public RectTransform ContainerToScale;
+        public void Open()
+        {
+            PopUpAnimator.Instance.ShowUp(ContainerToScale);
+
+            gameObject.SetActive(true);
+        }
+    }
+}
