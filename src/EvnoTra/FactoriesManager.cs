@@ -296,7 +296,10 @@ namespace EvnoTra
 
         public void SellFactories(FactoryData data)
         {
-			double cost = CostForXFactories(GameManager.CurrentBuyMultiplier, data);
+			int count = Math.Min(GameManager.CurrentBuyMultiplier, data.FactoryCount);
+			data.FactoryCount -= count;
+			GameManager.CurrentBalance += CostForXFactories(count, data);
+			data.CompletionTimer = data.BaseCompletionTimer / (Mathf.Floor(data.FactoryCount / data.FactoryTimerDivision) + 1);
         }
 
         public double CostForXFactories(int NumberofStores, FactoryData data)

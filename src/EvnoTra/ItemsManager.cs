@@ -74,6 +74,7 @@ namespace EvnoTra
             {
                 int index = Random.Range(0, RareRolls.Length);
                 AddItem(RareRolls[index]);
+                Singleton<StatsManager>.Instance.AddValue(StatType.RareRolls, 1);
             }
             else if (roll <= 30)
             {
@@ -119,6 +120,7 @@ namespace EvnoTra
         private void AddItem(ItemData data)
         {
             data.Amount += 1;
+            Singleton<StatsManager>.Instance.AddValue(StatType.Items, 1);
             // Bursts a single icon with the item's sprite and no number.
             Singleton<ItemsPanelUI>.Instance.ItemBurster.BurstIcons(amount: 1, sprite: data.Image);
         }

@@ -19,3 +19,5 @@ namespace EvnoTra
         }
     }
 }
+// UIInfoPanel, UIFactoryCompletedInfo and UIShopChestReward import this namespace for the pop-up animator above.
+namespace EvnoTraTween { }

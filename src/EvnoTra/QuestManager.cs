@@ -78,6 +78,7 @@ namespace EvnoTra {
             for (int i = 0; i < GameManager.MaxSkillExp.Length; i++) {
                 GameManager.AddSkillExp((questData.SkillsRewards[i] * questScoreResult), i);
             }
+            Singleton<StatsManager>.Instance.AddValue(StatType.Quests, 1);
 
             questRunning = false;
             startDisplayed = false;

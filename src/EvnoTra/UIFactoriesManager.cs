@@ -3,7 +3,7 @@ using UnityEngine;
 namespace EvnoTra
 {
     /// <summary>
-    /// Forwards initialisation and refresh calls to every UIFactory row.
+    /// Forwards initialisation and refresh calls to every UIFactory and UIUpgrade row.
     /// </summary>
     public class UIFactoriesManager : Singleton<UIFactoriesManager>
     {
@@ -17,6 +17,7 @@ namespace EvnoTra
         {
             // ReSharper disable once ForCanBeConvertedToForeach
             foreach (var uiFactory in UIFactories) uiFactory.InitializeUI();
+            foreach (var uiUpgrade in UIUpgrades) uiUpgrade.InitializeUI();
         }
         public void DisplayProfitsByIconsBurst(double value, int amount)
         {
@@ -31,6 +32,7 @@ namespace EvnoTra
         {
             // ReSharper disable once ForCanBeConvertedToForeach
             foreach (var uiFactory in UIFactories) uiFactory.UpdateUI();
+            foreach (var uiUpgrade in UIUpgrades) uiUpgrade.UpdateUI();
         }
     }
 }

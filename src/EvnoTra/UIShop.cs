@@ -13,7 +13,8 @@ namespace EvnoTra
 
         public void InitializePanel()
         {
-
+            for (int i = 0; i < GemsCostsTexts.Length; i++)
+                GemsCostsTexts[i].text = GemsCosts[i].ToString();
         }
 
 
@@ -23,7 +24,13 @@ namespace EvnoTra
 
         public void BuyChest(int chestLevel)
         {
+            if (GameManager.CurrentGems >= ShopChest.Instance.ChestsCosts[chestLevel])
+            {
+                GameManager.CurrentGems -= ShopChest.Instance.ChestsCosts[chestLevel];
+                GameManager.CurrentChests[chestLevel]++;
 
+                AudioManager.Instance.PlayBuy();
+            }
         }
 
 

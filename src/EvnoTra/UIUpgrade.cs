@@ -11,6 +11,7 @@ namespace EvnoTra
         public Text UpgradeText;
         public Button UpgradeButton;
         public Button AutomateButton;
+        public UpgradesData[] Upgrades;
 
         private UpgradesData currentUpgrade;
 
@@ -76,6 +77,10 @@ namespace EvnoTra
 
         private UpgradesData GetCurrentUpgrade()
         {
+            foreach (UpgradesData upgrade in Upgrades)
+                if (!upgrade.Unlocked)
+                    return upgrade;
+
             return null;
         }
     }

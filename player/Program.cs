@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace EvnoTra.Player
+{
+    /// <summary>
+    /// The start: plays the Unity player's part. It registers the Main scene, boots with
+    /// GameStartManager, then turns typed commands into frames, key presses, swipes and button calls.
+    /// </summary>
+    public static class Program
+    {
+        public static void Main(string[] args)
+        {
+            Boot();
+            string line;
+            while (!Engine.HasQuit && (line = Console.ReadLine()) != null)
+                Execute(line, Console.Out);
+            if (!Engine.HasQuit)
+                Application.Quit();
+        }
+
+        public static void Boot()
+        {
+            Engine.RegisterScene("Main", MainScene.Build);
+            Engine.RegisterScene("Boot", () => new GameObject("GameStartManager").AddComponent<GameStartManager>());
+            Engine.LoadScene("Boot");
+            Engine.Step();
+        }
+
+        /// <summary>Runs one command line; a command that names nothing prints an error line.</summary>
+        public static void Execute(string line, TextWriter output)
+        {
+            string[] words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+                return;
+            try
+            {
+                switch (words[0])
+                {
+                    case "wait":
+                        Engine.Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
+                        break;
+                    case "call":
+                        object argument = words.Length > 3 ? Argument(words[3]) : null;
+                        Find(words[1]).SendMessage(words[2], argument);
+                        break;
+                    case "key":
+                        Input.PressKey(Enum.Parse<KeyCode>(words[1]));
+                        Engine.Step();
+                        break;
+                    case "swipe":
+                        Swipe(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
+                        break;
+                    case "show":
+                        Show(words.Length > 1 ? Find(words[1]) : null, output);
+                        break;
+                    case "quit":
+                        Application.Quit();
+                        break;
+                    default:
+                        throw new ArgumentException("unknown command " + words[0]);
+                }
+            }
+            catch (Exception e)
+            {
+                output.WriteLine("error: " + e.Message);
+            }
+        }
+
+        private static object Argument(string word)
+        {
+            if (!word.StartsWith("@"))
+                return word;
+            return Engine.FindAsset(word.Substring(1), typeof(ScriptableObject)) ?? throw new ArgumentException("no asset " + word);
+        }
+
+        /// <summary>A scene object by name or path; "[n]" after it picks the n-th match, counting from 0.</summary>
+        public static GameObject Find(string name)
+        {
+            int index = 0;
+            List<GameObject> found = Matches(name);
+            int open = name.LastIndexOf('[');
+            if (found.Count == 0 && open > 0 && name.EndsWith("]"))
+            {
+                index = int.Parse(name.Substring(open + 1, name.Length - open - 2));
+                found = Matches(name.Substring(0, open));
+            }
+            if (index >= found.Count)
+                throw new ArgumentException("no object " + name);
+            return found[index];
+        }
+
+        private static List<GameObject> Matches(string name)
+        {
+            return Engine.SceneObjects.Where(go => go.name == name || Engine.PathOf(go) == name || Engine.PathOf(go).EndsWith("/" + name)).ToList();
+        }
+
+        private static void Swipe(float dx, float dy)
+        {
+            Vector2 centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
+            Input.SetTouch(TouchPhase.Began, centre);
+            Engine.Step();
+            Input.SetTouch(TouchPhase.Moved, centre + new Vector2(dx, dy));
+            Engine.Step();
+            Input.SetTouch(TouchPhase.Ended, centre + new Vector2(dx, dy));
+            Engine.Step();
+            Input.Clear();
+        }
+
+        /// <summary>Each active object that shows something: a text, a button's state, an image, a slider.</summary>
+        private static void Show(GameObject root, TextWriter output)
+        {
+            foreach (GameObject go in Engine.SceneObjects.Where(go => go.activeInHierarchy))
+            {
+                string path = Engine.PathOf(go);
+                if (root != null && path != Engine.PathOf(root) && !path.StartsWith(Engine.PathOf(root) + "/"))
+                    continue;
+                List<string> shown = new List<string>();
+                Text text = go.GetComponent<Text>();
+                if (text != null)
+                    shown.Add("\"" + text.text + "\"");
+                Selectable selectable = go.GetComponent<Selectable>();
+                if (selectable != null)
+                    shown.Add(selectable.interactable ? "on" : "off");
+                Slider slider = go.GetComponent<Slider>();
+                if (slider != null)
+                    shown.Add("value " + slider.value.ToString("0.00", CultureInfo.InvariantCulture));
+                Image image = go.GetComponent<Image>();
+                if (image != null && selectable == null)
+                    shown.Add("image " + (image.sprite == null ? "none" : image.sprite.name)
+                        + (image.fillAmount < 1 ? " fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : ""));
+                if (shown.Count > 0)
+                    output.WriteLine(path + ": " + string.Join(" ", shown));
+            }
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+namespace EvnoTra
+{
+    /// <summary>
+    /// The speed-up button of a stadium card: a watched ad shortens that stadium's build.
+    /// </summary>
+    public class SimpleRewardedVideo : MonoBehaviour
+    {
+        private FactoryData factoryData;
+
+        public void SetAd(FactoryData data)
+        {
+            factoryData = data;
+        }
+
+        public void WatchAd()
+        {
+            Singleton<AdsDisplyManager>.Instance.ShowNewAd(SpeedUp);
+        }
+
+        private void SpeedUp()
+        {
+            Singleton<FactoriesManager>.Instance.SpeedUpUpgrading(factoryData);
+        }
+    }
+}
