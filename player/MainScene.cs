@@ -54,6 +54,8 @@ namespace EvnoTra.Player
             Make<AchivementUIManager>("AchivementUIManager").AchivementUI = Make<UIAchivement>("Achivement", null, false);
             UIFactoryCompletedInfo completedInfo = Make<UIFactoryCompletedInfo>("UIFactoryCompletedInfo");
             completedInfo.FactoryCompletedPanel = Child("FactoryCompletedPanel", completedInfo.gameObject, false);
+            completedInfo.FactoryImage = Make<Image>("FactoryImage", completedInfo.FactoryCompletedPanel);
+            completedInfo.FactoriesLeft = Make<Text>("FactoriesLeft", completedInfo.FactoryCompletedPanel);
             Make<UIInfoPanel>("UIInfoPanel", null, false);
 
             UIManager uiManager = Make<UIManager>("UIManager");
@@ -88,11 +90,22 @@ namespace EvnoTra.Player
             UISwipablesManager swipables = Make<UISwipablesManager>("UISwipablesManager");
             swipables.FactoryUpgradeUI = Make<UIFactoryUpgrade>("FactoryUpgrade", swipables.gameObject, false);
             swipables.FactoryUIPrefab = Prefab<UISwipableFactory>("StadiumCard");
-            swipables.FactoryUIPrefab.RewardedVideo = Make<SimpleRewardedVideo>("RewardedVideo", swipables.FactoryUIPrefab.gameObject);
-            swipables.FactoryUIPrefab.MainBurster = Burster("MainBurster", swipables.FactoryUIPrefab.gameObject, fallingIcon);
-            swipables.FactoryUIPrefab.ShopBurster = Burster("ShopBurster", swipables.FactoryUIPrefab.gameObject, fallingIcon);
-            swipables.FactoryUIPrefab.BuildingPanel = Child("BuildingPanel", swipables.FactoryUIPrefab.gameObject, false);
-            swipables.LockedWorkPrefab = Prefab<UILockedFactory>("LockedStadium");
+            UISwipableFactory card = swipables.FactoryUIPrefab;
+            card.MainBurster = Burster("MainBurster", card.gameObject, fallingIcon);
+            card.ShopBurster = Burster("ShopBurster", card.gameObject, fallingIcon);
+            card.BuildingPanel = Child("BuildingPanel", card.gameObject, false);
+            card.BuildingBar = Make<Image>("BuildingBar", card.BuildingPanel);
+            card.BuildingTime = Make<Text>("BuildingTime", card.BuildingPanel);
+            card.RewardedVideo = Make<SimpleRewardedVideo>("RewardedVideo", card.BuildingPanel);
+            card.SppedUpTimer = Make<Text>("SppedUpTimer", card.RewardedVideo.gameObject);
+            card.FinishWithGemsButton = Make<Button>("FinishWithGemsButton", card.BuildingPanel);
+            card.GemsCostToFinish = Make<Text>("GemsCostToFinish", card.FinishWithGemsButton.gameObject);
+            UILockedFactory locked = swipables.LockedWorkPrefab = Prefab<UILockedFactory>("LockedStadium");
+            locked.LockedPanel = Child("LockedPanel", locked.gameObject, true);
+            locked.BuildButton = Make<Button>("BuildButton", locked.LockedPanel);
+            locked.FactoryName = Make<Text>("FactoryName", locked.LockedPanel);
+            locked.FactoryEarningsRate = Make<Text>("FactoryEarningsRate", locked.LockedPanel);
+            locked.FactoryCost = Make<Text>("FactoryCost", locked.LockedPanel);
             swipables.CityBackgrounds = new Sprite[12];
 
             UIQuest questUI = Make<UIQuest>("QuestGame", null, false);
@@ -108,8 +121,14 @@ namespace EvnoTra.Player
             UIQuestPanel questPanel = Make<UIQuestPanel>("QuestPanel", null, false);
             questPanel.UIPanelType = PanelType.Quest;
             questPanel.ItemPrefab = Prefab<UIQuestListItem>("QuestRow");
-            questPanel.ItemPrefab.MaxSkillsPanels = Enumerable.Range(0, 5).Select(i => Child("MaxSkillsPanels[" + i + "]", questPanel.ItemPrefab.gameObject, false)).ToArray();
-            questPanel.ItemPrefab.MaxSkillsValues = new Text[5];
+            UIQuestListItem row = questPanel.ItemPrefab;
+            row.MaxSkillsPanels = Enumerable.Range(0, 5).Select(i => Child("MaxSkillsPanels[" + i + "]", row.gameObject, false)).ToArray();
+            row.MaxSkillsValues = row.MaxSkillsPanels.Select(panel => Make<Text>("MaxSkillsValue", panel)).ToArray();
+            row.UnlockPanel = Child("UnlockPanel", row.gameObject, true);
+            row.UnlockQuestButton = Make<Button>("UnlockQuestButton", row.UnlockPanel);
+            row.StartPanel = Child("StartPanel", row.gameObject, true);
+            row.StartQuestButton = Make<Button>("StartQuestButton", row.StartPanel);
+            row.StartButtonText = Make<Text>("StartButtonText", row.StartPanel);
             questPanel.SkillValuesBars = new Image[5];
             questPanel.SkillLvlsTexts = new Text[5];
             questPanel.SkillProgressTexts = new Text[5];
@@ -120,8 +139,13 @@ namespace EvnoTra.Player
             worksPanel.ClothPrefab = Enumerable.Range(0, 5).Select(i => Prefab<Transform>("Cloth" + i).gameObject).ToArray();
             worksPanel.WorkClothes = new Sprite[5];
             worksPanel.WorkPrefab = Prefab<UIWork>("Work");
-            worksPanel.WorkPrefab.StopWorkingButton = Child("StopWorkingButton", worksPanel.WorkPrefab.gameObject, false);
-            worksPanel.LockedWorkPrefab = Prefab<UILockedWork>("LockedWork");
+            worksPanel.WorkPrefab.StartWorkingButton = Make<Button>("StartWorkingButton", worksPanel.WorkPrefab.gameObject).gameObject;
+            worksPanel.WorkPrefab.StopWorkingButton = Make<Button>("StopWorkingButton", worksPanel.WorkPrefab.gameObject, false).gameObject;
+            UILockedWork lockedWork = worksPanel.LockedWorkPrefab = Prefab<UILockedWork>("LockedWork");
+            lockedWork.LockedPanel = Child("LockedPanel", lockedWork.gameObject, true);
+            lockedWork.UnlockButton = Make<Button>("UnlockButton", lockedWork.LockedPanel);
+            lockedWork.JobTitle = Make<Text>("JobTitle", lockedWork.LockedPanel);
+            lockedWork.LVLRequirement = Make<Text>("LVLRequirement", lockedWork.LockedPanel);
 
             ItemsPanelUI itemsPanel = Make<ItemsPanelUI>("ItemsPanel", null, false);
             itemsPanel.UIPanelType = PanelType.Items;

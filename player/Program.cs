@@ -79,25 +79,29 @@ namespace EvnoTra.Player
             return Engine.FindAsset(word.Substring(1), typeof(ScriptableObject)) ?? throw new ArgumentException("no asset " + word);
         }
 
-        /// <summary>A scene object by name or path; "[n]" after it picks the n-th match, counting from 0.</summary>
+        /// <summary>
+        /// A scene object by name or path, as show prints it; otherwise "[n]" after a name picks its
+        /// n-th match, counting from 0.
+        /// </summary>
         public static GameObject Find(string name)
         {
-            int index = 0;
-            List<GameObject> found = Matches(name);
+            List<GameObject> objects = Engine.SceneObjects.ToList();
+            GameObject found = objects.FirstOrDefault(go => Path(go) == name || Path(go).EndsWith("/" + name));
             int open = name.LastIndexOf('[');
-            if (found.Count == 0 && open > 0 && name.EndsWith("]"))
-            {
-                index = int.Parse(name.Substring(open + 1, name.Length - open - 2));
-                found = Matches(name.Substring(0, open));
-            }
-            if (index >= found.Count)
-                throw new ArgumentException("no object " + name);
-            return found[index];
+            if (found == null && open > 0 && name.EndsWith("]"))
+                found = objects.Where(go => go.name == name.Substring(0, open)).ElementAtOrDefault(int.Parse(name.Substring(open + 1, name.Length - open - 2)));
+            return found ?? throw new ArgumentException("no object " + name);
         }
 
-        private static List<GameObject> Matches(string name)
+        /// <summary>The names from the root down; "[n]" marks the n-th of siblings of the same name.</summary>
+        public static string Path(GameObject go)
         {
-            return Engine.SceneObjects.Where(go => go.name == name || Engine.PathOf(go) == name || Engine.PathOf(go).EndsWith("/" + name)).ToList();
+            Transform parent = go.transform.parent;
+            List<GameObject> siblings = parent == null
+                ? Engine.SceneObjects.Where(o => o.transform.parent == null && o.name == go.name).ToList()
+                : Enumerable.Range(0, parent.childCount).Select(i => parent.GetChild(i).gameObject).Where(o => o.name == go.name).ToList();
+            string own = siblings.Count > 1 ? go.name + "[" + siblings.IndexOf(go) + "]" : go.name;
+            return parent == null ? own : Path(parent.gameObject) + "/" + own;
         }
 
         private static void Swipe(float dx, float dy)
@@ -115,11 +119,8 @@ namespace EvnoTra.Player
         /// <summary>Each active object that shows something: a text, a button's state, an image, a slider.</summary>
         private static void Show(GameObject root, TextWriter output)
         {
-            foreach (GameObject go in Engine.SceneObjects.Where(go => go.activeInHierarchy))
+            foreach (GameObject go in Engine.SceneObjects.Where(go => go.activeInHierarchy && Under(go, root)))
             {
-                string path = Engine.PathOf(go);
-                if (root != null && path != Engine.PathOf(root) && !path.StartsWith(Engine.PathOf(root) + "/"))
-                    continue;
                 List<string> shown = new List<string>();
                 Text text = go.GetComponent<Text>();
                 if (text != null)
@@ -135,8 +136,16 @@ namespace EvnoTra.Player
                     shown.Add("image " + (image.sprite == null ? "none" : image.sprite.name)
                         + (image.fillAmount < 1 ? " fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : ""));
                 if (shown.Count > 0)
-                    output.WriteLine(path + ": " + string.Join(" ", shown));
+                    output.WriteLine(Path(go) + ": " + string.Join(" ", shown));
             }
+        }
+
+        private static bool Under(GameObject go, GameObject root)
+        {
+            for (Transform t = go.transform; t != null; t = t.parent)
+                if (root == null || t.gameObject == root)
+                    return true;
+            return false;
         }
     }
 }
