@@ -44,6 +44,11 @@ namespace UnityEngine
             get { return Objects.Where(go => !IsPrefab(go)).ToList(); }
         }
 
+        private static IEnumerable<MonoBehaviour> Behaviours()
+        {
+            return components.OfType<MonoBehaviour>().Where(b => !b.destroyed && !IsPrefab(b.gameObject));
+        }
+
         internal static IEnumerable<Component> Components()
         {
             return components.Where(c => !c.destroyed && !IsPrefab(c.gameObject)).ToList();
@@ -106,24 +111,20 @@ namespace UnityEngine
                 Time.time = (float)Now;
                 Time.deltaTime = FrameTime;
 
-                bool startedAny = true;
-                while (startedAny)
-                {
-                    startedAny = false;
-                    foreach (MonoBehaviour behaviour in Components().OfType<MonoBehaviour>())
-                        if (!behaviour.started && behaviour.isActiveAndEnabled)
-                        {
-                            behaviour.started = true;
-                            startedAny = true;
-                            Call(behaviour, "Start");
-                        }
-                }
+                List<MonoBehaviour> pending;
+                while ((pending = Behaviours().Where(b => !b.started && b.isActiveAndEnabled).ToList()).Count > 0)
+                    foreach (MonoBehaviour behaviour in pending)
+                    {
+                        behaviour.started = true;
+                        Call(behaviour, "Start");
+                    }
 
-                foreach (MonoBehaviour behaviour in Components().OfType<MonoBehaviour>())
-                    if (behaviour.started && !behaviour.destroyed && behaviour.isActiveAndEnabled)
+                List<MonoBehaviour> live = Behaviours().Where(b => b.started && FindMethod(b.GetType(), "Update") != null).ToList();
+                foreach (MonoBehaviour behaviour in live)
+                    if (!behaviour.destroyed && behaviour.isActiveAndEnabled)
                         Call(behaviour, "Update");
 
-                foreach (MonoBehaviour behaviour in Components().OfType<MonoBehaviour>())
+                foreach (MonoBehaviour behaviour in Behaviours().Where(b => b.coroutines.Count > 0).ToList())
                     foreach (Coroutine coroutine in behaviour.coroutines.ToList())
                         if (coroutine.resumeAt <= Now + 1e-6 && behaviour.isActiveAndEnabled && behaviour.coroutines.Contains(coroutine))
                             Resume(behaviour, coroutine);

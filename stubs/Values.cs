@@ -175,11 +175,18 @@ namespace UnityEngine
 
     public static class Application
     {
-        /// <summary>
-        /// Where saves go: the folder named by EVNOTRA_DATA_PATH, else the user's local application data.
-        /// </summary>
-        public static string persistentDataPath = Environment.GetEnvironmentVariable("EVNOTRA_DATA_PATH")
+        private static string dataPath = Environment.GetEnvironmentVariable("EVNOTRA_DATA_PATH")
             ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "EvnoTra");
+
+        /// <summary>
+        /// Where saves go, made when missing: the folder named by EVNOTRA_DATA_PATH, else the user's
+        /// local application data. The host may point it elsewhere.
+        /// </summary>
+        public static string persistentDataPath
+        {
+            get { return Directory.CreateDirectory(dataPath).FullName; }
+            set { dataPath = value; }
+        }
 
         /// <summary>Calls OnApplicationQuit on every script, then the host ends.</summary>
         public static void Quit()
