@@ -44,9 +44,10 @@ namespace UnityEngine
             get { return Objects.Where(go => !IsPrefab(go)).ToList(); }
         }
 
+        /// <summary>The game's scripts in the scene (the UI stand-ins have no lifecycle of their own).</summary>
         private static IEnumerable<MonoBehaviour> Behaviours()
         {
-            return components.OfType<MonoBehaviour>().Where(b => !b.destroyed && !IsPrefab(b.gameObject));
+            return components.OfType<MonoBehaviour>().Where(b => b.GetType().Assembly != typeof(Engine).Assembly && !b.destroyed && !IsPrefab(b.gameObject));
         }
 
         internal static IEnumerable<Component> Components()
@@ -111,20 +112,23 @@ namespace UnityEngine
                 Time.time = (float)Now;
                 Time.deltaTime = FrameTime;
 
+                List<MonoBehaviour> scene = Behaviours().ToList();
                 List<MonoBehaviour> pending;
-                while ((pending = Behaviours().Where(b => !b.started && b.isActiveAndEnabled).ToList()).Count > 0)
+                while ((pending = scene.Where(b => !b.started && b.isActiveAndEnabled).ToList()).Count > 0)
+                {
                     foreach (MonoBehaviour behaviour in pending)
                     {
                         behaviour.started = true;
                         Call(behaviour, "Start");
                     }
+                    scene = Behaviours().ToList();
+                }
 
-                List<MonoBehaviour> live = Behaviours().Where(b => b.started && FindMethod(b.GetType(), "Update") != null).ToList();
-                foreach (MonoBehaviour behaviour in live)
+                foreach (MonoBehaviour behaviour in scene.Where(b => b.started && FindMethod(b.GetType(), "Update") != null).ToList())
                     if (!behaviour.destroyed && behaviour.isActiveAndEnabled)
                         Call(behaviour, "Update");
 
-                foreach (MonoBehaviour behaviour in Behaviours().Where(b => b.coroutines.Count > 0).ToList())
+                foreach (MonoBehaviour behaviour in scene.Where(b => b.coroutines.Count > 0).ToList())
                     foreach (Coroutine coroutine in behaviour.coroutines.ToList())
                         if (coroutine.resumeAt <= Now + 1e-6 && behaviour.isActiveAndEnabled && behaviour.coroutines.Contains(coroutine))
                             Resume(behaviour, coroutine);
