@@ -124,11 +124,6 @@ namespace UnityEngine
             newParent?.children.Add(this);
         }
 
-        public void SetParent(Transform newParent, bool worldPositionStays)
-        {
-            SetParent(newParent);
-        }
-
         public void Translate(float x, float y, float z)
         {
             localPosition += new Vector3(x, y, z);
@@ -147,14 +142,8 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public bool mute;
-        public float volume = 1;
-        public AudioClip clip;
 
         public void PlayOneShot(AudioClip clip)
-        {
-        }
-
-        public void Play()
         {
         }
     }

@@ -109,7 +109,6 @@ namespace UnityEngine
             for (int i = 0; i < frames && !HasQuit; i++)
             {
                 frame++;
-                Time.time = (float)Now;
                 Time.deltaTime = FrameTime;
 
                 List<MonoBehaviour> scene = Behaviours().ToList();
@@ -156,7 +155,6 @@ namespace UnityEngine
             Assets.Clear();
             components.Clear();
             frame = 0;
-            Time.time = 0;
             HasQuit = false;
             Log.Clear();
             Errors.Clear();

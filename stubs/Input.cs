@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's Input: keys, touches and the mouse, set by the player host for
-// the next frame.
+// Stand-in for the Unity engine's Input: keys and touches, set by the player host for the next
+// frame; the mouse stays where it is, unpressed.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -38,7 +38,6 @@ namespace UnityEngine
     {
         private static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         private static Touch[] current = new Touch[0];
-        private static bool mouseDown;
 
         public static Vector3 mousePosition;
 
@@ -64,7 +63,7 @@ namespace UnityEngine
 
         public static bool GetMouseButton(int button)
         {
-            return button == 0 && mouseDown;
+            return false;
         }
 
         /// <summary>The key reads as pressed during the next frame.</summary>
@@ -79,17 +78,10 @@ namespace UnityEngine
             current = new[] { new Touch(phase, position) };
         }
 
-        public static void SetMouse(bool down, Vector3 position)
-        {
-            mouseDown = down;
-            mousePosition = position;
-        }
-
         public static void Clear()
         {
             keysDown.Clear();
             current = new Touch[0];
-            mouseDown = false;
         }
 
         internal static void EndFrame()

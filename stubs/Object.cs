@@ -99,10 +99,6 @@ namespace UnityEngine
             Engine.Assets.Add(this);
         }
 
-        public static T CreateInstance<T>() where T : ScriptableObject, new()
-        {
-            return new T();
-        }
     }
 
     public class Sprite : Object
@@ -127,10 +123,6 @@ namespace UnityEngine
         internal bool active = true;
         internal bool prefab;
         internal bool dontDestroy;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name)
         {
@@ -209,11 +201,6 @@ namespace UnityEngine
                 if (go.activeInHierarchy && (go.name == name || Engine.PathOf(go).EndsWith("/" + name) || Engine.PathOf(go) == name))
                     return go;
             return null;
-        }
-
-        public void SendMessage(string methodName)
-        {
-            Engine.SendMessage(this, methodName, null);
         }
 
         public void SendMessage(string methodName, object value)

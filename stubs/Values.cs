@@ -20,10 +20,6 @@ namespace UnityEngine
             this.a = a;
         }
 
-        public Color(float r, float g, float b) : this(r, g, b, 1)
-        {
-        }
-
         public static Color white
         {
             get { return new Color(1, 1, 1, 1); }
@@ -122,11 +118,6 @@ namespace UnityEngine
         {
             return Math.Abs(f);
         }
-
-        public static float Lerp(float a, float b, float t)
-        {
-            return a + (b - a) * Math.Clamp(t, 0, 1);
-        }
     }
 
     public static class Random
@@ -154,7 +145,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime = Engine.FrameTime;
-        public static float time;
     }
 
     public static class Debug
@@ -198,8 +188,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class CreateAssetMenuAttribute : Attribute
     {
-        public string fileName { get; set; }
-        public string menuName { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
