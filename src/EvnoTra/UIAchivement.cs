@@ -27,9 +27,9 @@ namespace EvnoTra
         {
             GameManager.CurrentGems += currentData.AchivmentReward[currentData.AchivementLevel];
 
-            AchivementUIManager.Instance.AchivementAccepted(currentData);
-
             gameObject.SetActive(false);
+
+            AchivementUIManager.Instance.AchivementAccepted(currentData);
         }
     }
 }

@@ -50,7 +50,10 @@ namespace EvnoTra
 
         private void OpenPanel(PanelType panelType)
         {
+            bool opening = activePanel == null || activePanelType != panelType;
             SetPanels(panels[panelType]);
+            if (!opening)
+                return;
             activePanel = panels[panelType];
             activePanelType = panelType;
         }
