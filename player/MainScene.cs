@@ -32,7 +32,7 @@ namespace EvnoTra.Player
             LoadAssets<FactoryData>("Factories.json");
             managers = JsonDocument.Parse(File.ReadAllText(DataPath("Managers.json"))).RootElement;
 
-            Apply(Make<GameManager>("GameManager")).AdBarsCount = managers.GetProperty("AdRewards").GetArrayLength();
+            Apply(Make<GameManager>("GameManager")).AdBarsCount = managers.GetProperty("AdBars").GetArrayLength();
             Apply(Make<StatsManager>("StatsManager"));
             Apply(Make<TutorialDataManager>("TutorialDataManager"));
             FactoriesManager factories = Apply(Make<FactoriesManager>("FactoriesManager"));
@@ -60,10 +60,10 @@ namespace EvnoTra.Player
 
             UIManager uiManager = Make<UIManager>("UIManager");
             uiManager.IdleProfits = Make<UIIdleProfits>("IdleProfits", uiManager.gameObject, false);
-            uiManager.AdBars = managers.GetProperty("AdRewards").EnumerateArray().Select((reward, i) =>
+            uiManager.AdBars = managers.GetProperty("AdBars").EnumerateArray().Select((values, i) =>
             {
                 WatchAdBar bar = Make<WatchAdBar>("AdBar" + i, uiManager.gameObject);
-                bar.AdReward = Asset<RewardData>(reward.GetString());
+                JsonUtility.FromJsonOverwrite(values.GetRawText(), bar);
                 bar.AdIndex = i;
                 return bar;
             }).ToArray();
@@ -109,7 +109,8 @@ namespace EvnoTra.Player
             swipables.CityBackgrounds = new Sprite[12];
 
             UIQuest questUI = Make<UIQuest>("QuestGame", null, false);
-            questUI.Buttons = new Button[4];
+            questUI.ButtonsPanel = Child("ButtonsPanel", questUI.gameObject, true);
+            questUI.Buttons = Enumerable.Range(0, 4).Select(i => Make<Button>("Buttons[" + i + "]", questUI.ButtonsPanel)).ToArray();
             questUI.ButtonImages = new Sprite[2];
             questUI.QuestResultPanel = Child("QuestResultPanel", questUI.gameObject, false);
             questUI.QuestResultBars = Enumerable.Range(0, 5).Select(i => Make<UIQuestResultBar>("QuestResultBar" + i, questUI.QuestResultPanel)).ToArray();
@@ -158,7 +159,10 @@ namespace EvnoTra.Player
 
             UIUpgradesPanel upgradesPanel = Make<UIUpgradesPanel>("UpgradesPanel", null, false);
             upgradesPanel.UIPanelType = PanelType.Upgrades;
-            upgradesPanel.UpgradeTab = Prefab<UIUpgradeTab>("UpgradeTab");
+            UIUpgradeTab tab = upgradesPanel.UpgradeTab = Prefab<UIUpgradeTab>("UpgradeTab");
+            tab.UpgradeBox = Child("UpgradeBox", tab.gameObject, true);
+            tab.UpgradeCost = Make<Text>("UpgradeCost", tab.UpgradeBox);
+            tab.BuyButton = Make<Button>("BuyButton", tab.UpgradeBox);
 
             Make<UIPanelsManager>("UIPanelsManager").Panels = new[] { questPanel.gameObject, worksPanel.gameObject, itemsPanel.gameObject, shop.gameObject, upgradesPanel.gameObject };
 
