@@ -89,8 +89,7 @@ namespace EvnoTra.Player
 
             UISwipablesManager swipables = Make<UISwipablesManager>("UISwipablesManager");
             swipables.FactoryUpgradeUI = Make<UIFactoryUpgrade>("FactoryUpgrade", swipables.gameObject, false);
-            swipables.FactoryUIPrefab = Prefab<UISwipableFactory>("StadiumCard");
-            UISwipableFactory card = swipables.FactoryUIPrefab;
+            UISwipableFactory card = swipables.FactoryUIPrefab = Prefab<UISwipableFactory>("StadiumCard");
             card.MainBurster = Burster("MainBurster", card.gameObject, fallingIcon);
             card.ShopBurster = Burster("ShopBurster", card.gameObject, fallingIcon);
             card.BuildingPanel = Child("BuildingPanel", card.gameObject, false);
@@ -121,8 +120,7 @@ namespace EvnoTra.Player
 
             UIQuestPanel questPanel = Make<UIQuestPanel>("QuestPanel", null, false);
             questPanel.UIPanelType = PanelType.Quest;
-            questPanel.ItemPrefab = Prefab<UIQuestListItem>("QuestRow");
-            UIQuestListItem row = questPanel.ItemPrefab;
+            UIQuestListItem row = questPanel.ItemPrefab = Prefab<UIQuestListItem>("QuestRow");
             row.MaxSkillsPanels = Enumerable.Range(0, 5).Select(i => Child("MaxSkillsPanels[" + i + "]", row.gameObject, false)).ToArray();
             row.MaxSkillsValues = row.MaxSkillsPanels.Select(panel => Make<Text>("MaxSkillsValue", panel)).ToArray();
             row.UnlockPanel = Child("UnlockPanel", row.gameObject, true);
@@ -183,7 +181,7 @@ namespace EvnoTra.Player
             Make<GameUpdateManager>("GameUpdateManager");
         }
 
-        public static string DataPath(string file)
+        private static string DataPath(string file)
         {
             return Path.Combine(AppContext.BaseDirectory, "Data", file);
         }
