@@ -149,7 +149,13 @@ namespace EvnoTra.Player
             ItemsPanelUI itemsPanel = Make<ItemsPanelUI>("ItemsPanel", null, false);
             itemsPanel.UIPanelType = PanelType.Items;
             itemsPanel.ItemBurster = Burster("ItemBurster", itemsPanel.gameObject, fallingIcon);
-            itemsPanel.ItemsAmountTexts = itemsManager.ItemsData.Select(item => Make<Text>(item.name, itemsPanel.gameObject)).ToArray();
+            itemsPanel.ItemsAmountTexts = new Text[itemsManager.ItemsData.Length];
+            itemsPanel.UseButtons = new Button[itemsManager.ItemsData.Length];
+            for (int i = 0; i < itemsManager.ItemsData.Length; i++)
+            {
+                itemsPanel.ItemsAmountTexts[i] = Make<Text>(itemsManager.ItemsData[i].name, itemsPanel.gameObject);
+                itemsPanel.UseButtons[i] = Make<Button>("Use" + itemsManager.ItemsData[i].name, itemsPanel.gameObject);
+            }
 
             UIShop shop = Apply(Make<UIShop>("ShopPanel", null, false));
             shop.UIPanelType = PanelType.Shop;
@@ -166,11 +172,14 @@ namespace EvnoTra.Player
 
             TutorialManager tutorial = Apply(Make<TutorialManager>("TutorialManager"));
             tutorial.DescriptionPanel = Child("DescriptionPanel", tutorial.gameObject, false);
-            tutorial.Objects = tutorial.ObjectsKeys.Select(key => Make<Image>("Tutorial" + key, tutorial.gameObject).gameObject).ToArray();
+            tutorial.Description = Make<Text>("Description", tutorial.DescriptionPanel);
+            tutorial.Objects = tutorial.ObjectsKeys.Select(key => Make<Image>("Tutorial" + key, tutorial.gameObject,
+                !tutorial.TutorialSteps.First(step => step.ActivatedObjectKey == key).ShowOnce).gameObject).ToArray();
 
             UIOptionsPanel options = Make<UIOptionsPanel>("UIOptionsPanel");
             options.AudioSlider = Make<Slider>("AudioSlider", options.gameObject);
             options.AudioSlider.value = 1;
+            options.ToggleON = Make<Image>("ToggleON", options.gameObject).gameObject;
 
             BackgroundAnimator background = Make<BackgroundAnimator>("BackgroundAnimator");
             background.AnimationSpeed = 10;

@@ -56,6 +56,10 @@ namespace EvnoTra.Player
                     case "swipe":
                         Swipe(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
                         break;
+                    case "set":
+                        Slider slider = Find(words[1]).GetComponent<Slider>() ?? throw new ArgumentException("no slider on " + words[1]);
+                        slider.value = Math.Clamp(float.Parse(words[2], CultureInfo.InvariantCulture), 0, 1);
+                        break;
                     case "show":
                         Show(words.Length > 1 ? Find(words[1]) : null, output);
                         break;
@@ -116,7 +120,10 @@ namespace EvnoTra.Player
             Input.Clear();
         }
 
-        /// <summary>Each active object that shows something: a text, a button's state, an image, a slider.</summary>
+        /// <summary>
+        /// Each active object that shows something: a text, a button's state and sprite, an image, a
+        /// slider, a fade, or a position or scale away from rest.
+        /// </summary>
         private static void Show(GameObject root, TextWriter output)
         {
             foreach (GameObject go in Engine.SceneObjects.Where(go => go.activeInHierarchy && Under(go, root)))
@@ -124,20 +131,35 @@ namespace EvnoTra.Player
                 List<string> shown = new List<string>();
                 Text text = go.GetComponent<Text>();
                 if (text != null)
-                    shown.Add("\"" + text.text + "\"");
+                    shown.Add("\"" + text.text + "\"" + Alpha(text));
                 Selectable selectable = go.GetComponent<Selectable>();
                 if (selectable != null)
                     shown.Add(selectable.interactable ? "on" : "off");
                 Slider slider = go.GetComponent<Slider>();
                 if (slider != null)
-                    shown.Add("value " + slider.value.ToString("0.00", CultureInfo.InvariantCulture));
+                    shown.Add("value " + Figure(slider.value));
                 Image image = go.GetComponent<Image>();
-                if (image != null && selectable == null)
+                if (image != null && (selectable == null || image.sprite != null))
                     shown.Add("image " + (image.sprite == null ? "none" : image.sprite.name)
-                        + (image.fillAmount < 1 ? " fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : ""));
+                        + (image.fillAmount < 1 ? " fill " + Figure(image.fillAmount) : "") + Alpha(image));
+                Vector3 position = go.transform.localPosition;
+                if (position.x != 0 || position.y != 0)
+                    shown.Add("at " + Figure(position.x) + "," + Figure(position.y));
+                if (go.transform.localScale.x != 1)
+                    shown.Add("scale " + Figure(go.transform.localScale.x));
                 if (shown.Count > 0)
                     output.WriteLine(Path(go) + ": " + string.Join(" ", shown));
             }
+        }
+
+        private static string Alpha(Graphic graphic)
+        {
+            return graphic.color.a < 1 ? " alpha " + Figure(graphic.color.a) : "";
+        }
+
+        private static string Figure(float value)
+        {
+            return value.ToString("0.00", CultureInfo.InvariantCulture);
         }
 
         private static bool Under(GameObject go, GameObject root)

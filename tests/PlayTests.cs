@@ -147,7 +147,9 @@ namespace EvnoTra.Tests
             Call("ItemsManager", "ConsumeObject", Asset<ItemData>("Item11"));
             Assert.Equal(40, GameManager.CurrentBalance);
             Wait(0.25f);
-            Assert.Contains("ItemsPanel/Item11: \"0\"", Show("ItemsPanel"));
+            string shown = Show("ItemsPanel");
+            Assert.Contains("ItemsPanel/Item11: \"0\"", shown);
+            Assert.Contains("ItemsPanel/UseItem11: off", shown);
             GameManager.CurrentBalance = 1500;
             Call("ItemsManager", "UpgradeItemsTier");
             Call("ItemsManager", "UpgradeItemsTier");
