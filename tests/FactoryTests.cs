@@ -166,7 +166,10 @@ namespace EvnoTra.Tests
             FactoriesManager factories = FactoriesManager.Instance;
             FactoryData stadium = Data("Stadium0");
             GameManager.CurrentBalance = 150;
+            Wait(2.2f);
             factories.UpgradeFactory(stadium);
+            Call(Card, "CollectCurrency");
+            Assert.False(stadium.Running);
             Wait(9.9f);
             Assert.Equal(0, stadium.Lvl);
             Assert.Equal(1, factories.GetFinishWithGemsPrice(stadium));

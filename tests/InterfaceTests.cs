@@ -78,14 +78,16 @@ namespace EvnoTra.Tests
             Call("UIOptionsPanel", "SetAudioLvl");
             Assert.Equal(0.4f, GameManager.AudioVolume);
             Assert.Equal(0.4f, AudioListener.volume);
+            AudioSource music = Find<UIOptionsPanel>("UIOptionsPanel").MusicSource;
             Call("UIOptionsPanel", "SetMusic");
             Assert.True(GameManager.MusicOff);
             Assert.False(Program.Find("ToggleON").activeSelf);
-            Assert.Equal(0, AudioListener.volume);
+            Assert.True(music.mute);
             Call("UIOptionsPanel", "SetMusic");
             Assert.False(GameManager.MusicOff);
             Assert.True(Program.Find("ToggleON").activeSelf);
-            Assert.Equal(1, AudioListener.volume);
+            Assert.False(music.mute);
+            Assert.Equal(0.4f, AudioListener.volume);
             Call("UIOptionsPanel", "ExitGame");
             Assert.True(Engine.HasQuit);
             Assert.True(File.Exists(Path.Combine(SaveFolder, "FactoriesData.json")));

@@ -115,6 +115,9 @@ namespace EvnoTra.Tests
             Assert.Equal(18.75, GameManager.CurrentResourceB);
             PlayRound(0);
             Assert.Equal("SLOW", quest.RoundText.text);
+            Wait(0.5f);
+            Assert.Equal(0.55f, quest.RoundText.color.a, 2);
+            Assert.Equal(0.52f, quest.RoundText.transform.localScale.x, 2);
             PlayRound(1);
             PlayRound(1);
             Wait(1);

@@ -16,7 +16,7 @@ namespace EvnoTra.Tests
             string[] items = { "RareItem1", "RareItem2", "Item11", "Item11", "Item12", "Item13", "Item14", "Item14", "Item15" };
             for (int i = 0; i < seeds.Length; i++)
                 Roll(seeds[i], items[i]);
-            foreach (string item in new[] { "Item25", "Item35", "Item45", "Item55", "Item15" })
+            foreach (string item in new[] { "Item25", "Item35", "Item45", "Item55", "Item55" })
             {
                 Call("ItemsManager", "UpgradeItemsTier");
                 Roll(8, item);

@@ -13,6 +13,8 @@ namespace EvnoTra.Tests
             Call("UIPanelsManager", "OpenPanelWithString", "Shop");
             Call("ShopPanel", "BuyChest", 0);
             Assert.Equal(0, GameManager.CurrentChests[0]);
+            Call("ShopChest", "OpenChest", 0);
+            Assert.False(Program.Find("ChestRewardsPopup").activeSelf);
             double[] gems = { 20, 70, 195, 595, 1595 };
             for (int i = 0; i < 5; i++)
             {

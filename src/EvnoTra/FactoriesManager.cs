@@ -130,7 +130,7 @@ namespace EvnoTra
 
 		/// <summary>
 		/// Gathering restarts every factory that held currency, including those stopped at
-		/// capacity.
+		/// capacity, but not one that is being upgraded.
 		/// </summary>
 		public void GatherFactoriesCurrency()
 		{
@@ -141,7 +141,7 @@ namespace EvnoTra
 
 					data.CurrentCurrency = 0;
 
-					data.Running = true;
+					data.Running = !data.Upgrading;
 				}
 		}
 
@@ -155,7 +155,7 @@ namespace EvnoTra
 				
 				Singleton<AudioManager>.Instance.PlayCollect();
 
-				data.Running = true;
+				data.Running = !data.Upgrading;
 			}
 		}
 
@@ -188,18 +188,20 @@ namespace EvnoTra
 		        {
 			        if (data.Automated)
 			        {
-				        // Automated factories earn for every cycle in the idle time. Example: 100
-				        // s with a 10 s cycle gives 10 payouts.
+				        // Automated factories earn for every cycle completed in the idle time, counting
+				        // the saved progress. Example: 100 s with a 10 s cycle gives 10 payouts.
 				        calculated = CalculateFactoryProfit(data) *
-				                     (SecondsIdle / data.CompletionTimer);
-				        data.CurrentTimer = (SecondsIdle % (data.CompletionTimer - LastTimerValue)) +
-				                            LastTimerValue;
+				                     Mathf.Floor((SecondsIdle + LastTimerValue) / data.CompletionTimer);
+				        data.CurrentTimer = (SecondsIdle + LastTimerValue) %
+				                            data.CompletionTimer;
 			        }
 			        else
 			        {
-				        // A manual factory completes at most one cycle while the game is closed.
+				        // A manual factory completes at most one cycle while the game is closed, then
+				        // stops as in live play.
 				        calculated = CalculateFactoryProfit(data);
 				        data.CurrentTimer = 0;
+				        data.Running = false;
 			        }
 				
 			        if (data.CollectibleCurrency)

@@ -46,11 +46,10 @@ namespace EvnoTra
 
         public void UpgradeItemsTier()
         {
-            if (TierUpgradeCost[GameManager.RollsTier] <= GameManager.GetCurrentBalance())
+            // Tier 4 (Tier5Rolls) is the highest, so it can't be raised further.
+            if (GameManager.RollsTier < 4 && TierUpgradeCost[GameManager.RollsTier] <= GameManager.GetCurrentBalance())
             {
                 GameManager.AddToBalance(-TierUpgradeCost[GameManager.RollsTier]);
-                // No upper bound is checked here; tiers past 4 fall back to Tier1Rolls in
-                // CurrentTierItems.
                 GameManager.RollsTier++;
             }
         }

@@ -75,6 +75,9 @@ namespace EvnoTra
                     break;
             }
 
+            if (currentRewards.Count == 0)
+                return;
+
             SetChestAnimation(chestLevel);
 
             ShowReward(0);

@@ -37,13 +37,13 @@ namespace EvnoTra
             {
                 GameManager.MusicOff = false;
                 ToggleON.SetActive(!GameManager.MusicOff);
-                AudioListener.volume = 1;
+                MusicSource.mute = GameManager.MusicOff;
             }
             else
             {
                 GameManager.MusicOff = true;
                 ToggleON.SetActive(!GameManager.MusicOff);
-                AudioListener.volume = 0;
+                MusicSource.mute = GameManager.MusicOff;
             }
 
 

@@ -138,7 +138,7 @@ namespace EvnoTra
                     panel.ClosePanel();
                     activePanel = null;
                     activePanelType = PanelType.Main;
-
+                    AudioManager.Instance.PlayClick();
                 }
                 else
                 {
@@ -151,8 +151,6 @@ namespace EvnoTra
                 ClosePanels();
                 panel.OpenPanel();
             }
-
-            AudioManager.Instance.PlayClick();
         }
 
         private IEnumerator UpdateActivePanel()

@@ -122,17 +122,19 @@ namespace EvnoTra {
 
 
         /// <summary>
-        /// Appends tweens to one sequence made at Start, so they queue behind earlier fades and do
-        /// not replace them.
+        /// Each fade builds a new sequence, as a sequence that has begun playing takes no more
+        /// tweens; the text is scaled after its fade.
         /// </summary>
         void FadeInText() {
-            textFadeIn.Append(RoundText.DOFade(255, 1));
+            textFadeIn = DG.Tweening.DOTween.Sequence();
+            textFadeIn.Append(RoundText.DOFade(1, 1));
             textFadeIn.Insert(1, RoundText.gameObject.transform.DOScale(new Vector3(2, 2, 2), 1));
         }
 
         void FadeOutText() {
-            textFadeIn.Append(RoundText.DOFade(0, 0.8f));
-            textFadeIn.Insert(1, RoundText.gameObject.transform.DOScale(new Vector3(0.5f, 0.5f, 0.5f), 1));
+            textFadeOut = DG.Tweening.DOTween.Sequence();
+            textFadeOut.Append(RoundText.DOFade(0, 0.8f));
+            textFadeOut.Insert(1, RoundText.gameObject.transform.DOScale(new Vector3(0.5f, 0.5f, 0.5f), 1));
         }
 
         /// <summary>
