@@ -19,5 +19,3 @@ namespace EvnoTra
         }
     }
 }
-// UIInfoPanel, UIFactoryCompletedInfo and UIShopChestReward import this namespace for the pop-up animator above.
-namespace EvnoTraTween { }

@@ -1,5 +1,5 @@
 using UnityEngine;
-using EvnoTraTween;
+using DG.Tweening;
 
 namespace EvnoTra
 {

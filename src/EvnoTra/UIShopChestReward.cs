@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using EvnoTraTween;
+using DG.Tweening;
 
 namespace EvnoTra
 {
