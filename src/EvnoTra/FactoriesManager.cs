@@ -85,14 +85,14 @@ namespace EvnoTra
 		                                data.Running = false;
 	                                }
 									
-                                    if (data.BurstIcons) Singleton<UISwipablesManager>.Instance.ShowFactoryEarned(data.ID, false);
+                                    if (data.BurstIcons) UISwipablesManager.Instance.ShowFactoryEarned(data.ID, false);
                                 }
                                 else
                                 {
 									GameManager.AddToBalance(CalculateFactoryProfit(data));
                                     if (data.BurstIcons)
                                     {
-	                                    Singleton<UISwipablesManager>.Instance.ShowFactoryEarned(data.ID, true);
+	                                    UISwipablesManager.Instance.ShowFactoryEarned(data.ID, true);
                                     }
                                 }
                             }
@@ -106,7 +106,7 @@ namespace EvnoTra
                         }
                     }
 
-                    Singleton<UIManager>.Instance.UpdateUI();
+                    UIManager.Instance.UpdateUI();
                 }
 
                 yield return new WaitForSeconds(.1f);
@@ -153,7 +153,7 @@ namespace EvnoTra
 
 				data.CurrentCurrency = 0;
 				
-				Singleton<AudioManager>.Instance.PlayCollect();
+				AudioManager.Instance.PlayCollect();
 
 				data.Running = !data.Upgrading;
 			}
@@ -290,7 +290,7 @@ namespace EvnoTra
 				data.FactoryCount += max;
             }
 
-			Singleton<AudioManager>.Instance.PlayUpgrade();
+			AudioManager.Instance.PlayUpgrade();
 			// Each FactoryTimerDivision units owned shortens the cycle. Example: base 10, count
 			// 25, division 10 gives 10/3, about 3.33 s.
 			data.CompletionTimer = data.BaseCompletionTimer / (Mathf.Floor(data.FactoryCount / data.FactoryTimerDivision) + 1);
@@ -349,7 +349,7 @@ namespace EvnoTra
 				data.ConnectedFactory.Running = true;
 				GameManager.CurrentBalance -= data.BaseFactoryCost;
 				
-				Singleton<TutorialManager>.Instance.ActivateStep("Tap");
+				TutorialManager.Instance.ActivateStep("Tap");
 			}
 		}
 
@@ -388,7 +388,7 @@ namespace EvnoTra
             else
                 data.UpgradeTimer++;
 
-	        Singleton<AudioManager>.Instance.PlayCoin();
+	        AudioManager.Instance.PlayCoin();
         }
 
         public double GetNextUpgradeCost(FactoryData data)
@@ -439,14 +439,14 @@ namespace EvnoTra
 
             data.UpgradeTimer = 0;
 
-            Singleton<TutorialManager>.Instance.ActivateStep("Swipe");
+            TutorialManager.Instance.ActivateStep("Swipe");
             
-            Singleton<UISwipablesManager>.Instance.FactoryUpgradeFinished(data.ID);
+            UISwipablesManager.Instance.FactoryUpgradeFinished(data.ID);
 
 			// Level 5 opens the completion dialog, so FactoryImage needs at least six entries.
 			if (data.Lvl == 5)
 			{
-				Singleton<UIFactoryCompletedInfo>.Instance.Open(data.FactoryImage[data.Lvl]);
+				UIFactoryCompletedInfo.Instance.Open(data.FactoryImage[data.Lvl]);
 				FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventUnlockAchievement);
 			}
 

@@ -14,7 +14,7 @@ namespace EvnoTra
         {
             StartCoroutine(GameUpdate());
             GameManager.CurrentState = State.Running;
-            Singleton<TutorialManager>.Instance.ActivateStep("Buy");
+            TutorialManager.Instance.ActivateStep("Buy");
         }
 
         void Update()
@@ -23,7 +23,7 @@ namespace EvnoTra
             {
                 // Regenerates at base rate times one plus the upgrade, e.g. 2 per second with a
                 // 0.5 upgrade gives 3 per second, clamped to the maximum.
-                GameManager.CurrentResourceB += GameManager.ResourceBRefreshRate * (1.0 + Singleton<UpgradesManager>.Instance.UpgradeValue(Upgrade.ResourceBGain)) * Time.deltaTime;
+                GameManager.CurrentResourceB += GameManager.ResourceBRefreshRate * (1.0 + UpgradesManager.Instance.UpgradeValue(Upgrade.ResourceBGain)) * Time.deltaTime;
                 if (GameManager.CurrentResourceB > GameManager.MaxResourceB)
                 {
                     GameManager.CurrentResourceB = GameManager.MaxResourceB;
@@ -43,8 +43,8 @@ namespace EvnoTra
                     AutoSaveTick++;
 
                     GameManager.CalculateEPS();
-                    Singleton<UIManager>.Instance.UpdateUI();
-                    Singleton<QuestDataManager>.Instance.AddTime(UIUpdateFrequency);
+                    UIManager.Instance.UpdateUI();
+                    QuestDataManager.Instance.AddTime(UIUpdateFrequency);
 
                     // Twenty ticks of 0.25 seconds saves about every 5 seconds.
                     if (AutoSaveTick >= 20)

@@ -40,7 +40,7 @@ namespace EvnoTra
             {
                 // The item's ResourceB bonus is scaled by one plus the upgrade, e.g. 10 with a 0.2
                 // upgrade gives 12.
-                GameManager.AddResourceB((data.ResourceBBonus) * ( 1.0 + Singleton<UpgradesManager>.Instance.UpgradeValue(Upgrade.ItemResourceGain)));
+                GameManager.AddResourceB((data.ResourceBBonus) * ( 1.0 + UpgradesManager.Instance.UpgradeValue(Upgrade.ItemResourceGain)));
             }
         }
 
@@ -69,11 +69,11 @@ namespace EvnoTra
             // and takes its share from the lowest bands.
             float roll = Random.Range(0f, 100f);
 
-            if (roll <= RareRollChance + (1.0 * Singleton<UpgradesManager>.Instance.UpgradeValue(Upgrade.RareRollChance)))
+            if (roll <= RareRollChance + (1.0 * UpgradesManager.Instance.UpgradeValue(Upgrade.RareRollChance)))
             {
                 int index = Random.Range(0, RareRolls.Length);
                 AddItem(RareRolls[index]);
-                Singleton<StatsManager>.Instance.AddValue(StatType.RareRolls, 1);
+                StatsManager.Instance.AddValue(StatType.RareRolls, 1);
             }
             else if (roll <= 30)
             {
@@ -119,9 +119,9 @@ namespace EvnoTra
         private void AddItem(ItemData data)
         {
             data.Amount += 1;
-            Singleton<StatsManager>.Instance.AddValue(StatType.Items, 1);
+            StatsManager.Instance.AddValue(StatType.Items, 1);
             // Bursts a single icon with the item's sprite and no number.
-            Singleton<ItemsPanelUI>.Instance.ItemBurster.BurstIcons(amount: 1, sprite: data.Image);
+            ItemsPanelUI.Instance.ItemBurster.BurstIcons(amount: 1, sprite: data.Image);
         }
     }
 }

@@ -50,12 +50,12 @@ namespace EvnoTra {
             if (buttonsValues[index] == 1) {
                 roundPoints++;
                 buttonsClicked++;
-                Singleton<AudioManager>.Instance.PlayUnlockWork();
+                AudioManager.Instance.PlayUnlockWork();
 
             }
             else {
                 roundPoints--;
-                Singleton<AudioManager>.Instance.PlayBad();
+                AudioManager.Instance.PlayBad();
             }
 
             // Pushes the timer past QuestSpeed, so the next panel appears on the next frame once
@@ -78,12 +78,12 @@ namespace EvnoTra {
             for (int i = 0; i < GameManager.MaxSkillExp.Length; i++) {
                 GameManager.AddSkillExp((questData.SkillsRewards[i] * questScoreResult), i);
             }
-            Singleton<StatsManager>.Instance.AddValue(StatType.Quests, 1);
+            StatsManager.Instance.AddValue(StatType.Quests, 1);
 
             questRunning = false;
             startDisplayed = false;
             QuestUI.ShowQuestResult(questData, questScoreResult);
-            Singleton<TutorialManager>.Instance.ActivateStep("questAd");
+            TutorialManager.Instance.ActivateStep("questAd");
         }
 
         void GoodRound() {

@@ -16,12 +16,12 @@ namespace EvnoTra
 
         public void WatchAd()
         {
-            Singleton<AdsDisplyManager>.Instance.ShowNewAd(SpeedUp);
+            AdsDisplyManager.Instance.ShowNewAd(SpeedUp);
         }
 
         private void SpeedUp()
         {
-            Singleton<FactoriesManager>.Instance.SpeedUpUpgrading(factoryData);
+            FactoriesManager.Instance.SpeedUpUpgrading(factoryData);
         }
     }
 }

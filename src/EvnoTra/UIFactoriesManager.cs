@@ -24,8 +24,8 @@ namespace EvnoTra
             CurrencyBurster.BurstIcons(value, amount);
             // The coin sound plays only when the Work panel is showing; the icons burst either
             // way.
-            if (Singleton<UIPanelsManager>.Instance.GetActivePanelType() == PanelType.Work)
-                Singleton<AudioManager>.Instance.PlayCoin();
+            if (UIPanelsManager.Instance.GetActivePanelType() == PanelType.Work)
+                AudioManager.Instance.PlayCoin();
         }
 
         public void UpdateUIs()

@@ -79,7 +79,7 @@ namespace EvnoTra
 
             // Locked rows stay hidden until the next purchase is affordable. Showing a row also
             // sets Unlocked permanently.
-            if (!FD.Unlocked && !GameManager.CanBuy(Singleton<FactoriesManager>.Instance.GetNextFactoryCost(FD)))
+            if (!FD.Unlocked && !GameManager.CanBuy(FactoriesManager.Instance.GetNextFactoryCost(FD)))
             {
                 cg.interactable = false;
                 cg.alpha = 0;
@@ -91,7 +91,7 @@ namespace EvnoTra
                 FD.Unlocked = true;
             }
 
-            if (GameManager.CanBuy(Singleton<FactoriesManager>.Instance.GetNextFactoryCost(FD)))
+            if (GameManager.CanBuy(FactoriesManager.Instance.GetNextFactoryCost(FD)))
             {
                 BuyButton.interactable = true;
             }
@@ -100,20 +100,20 @@ namespace EvnoTra
                 BuyButton.interactable = false;
             }
             
-            BuyButtonText.text = StoreBuyButtonStr + GameManager.FormatNumber(Singleton<FactoriesManager>.Instance.GetNextFactoryCost(FD));
+            BuyButtonText.text = StoreBuyButtonStr + GameManager.FormatNumber(FactoriesManager.Instance.GetNextFactoryCost(FD));
             
 			FactoryCountText.text = FD.FactoryCount.ToString();
         }
 
         public void BuyStoreOnClick()
         {
-            Singleton<FactoriesManager>.Instance.BuyFactories(FD);
+            FactoriesManager.Instance.BuyFactories(FD);
         }
 
         public void OnTimerClick()
         {
-            Singleton<FactoriesManager>.Instance.OnStartTimer(FD);//onClick for timerbar
-            Singleton<UIManager>.Instance.UpdateUI();
+            FactoriesManager.Instance.OnStartTimer(FD);//onClick for timerbar
+            UIManager.Instance.UpdateUI();
         }
     }
 }

@@ -24,7 +24,7 @@ namespace EvnoTra
             // factoryData is null while the panel is closed, so the button is only refreshed when
             // open.
             if (factoryData != null)
-                UpgradeButton.interactable = Singleton<FactoriesManager>.Instance.CanUpgradeFactory(factoryData);
+                UpgradeButton.interactable = FactoriesManager.Instance.CanUpgradeFactory(factoryData);
         }
 
         public void OpenPanel(FactoryData data)
@@ -33,13 +33,13 @@ namespace EvnoTra
 
             factoryData = data;
 
-            UpgradeButton.interactable = Singleton<FactoriesManager>.Instance.CanUpgradeFactory(data);
+            UpgradeButton.interactable = FactoriesManager.Instance.CanUpgradeFactory(data);
 
 
             BuildTimeText.text = "BUILD TIME: " + NumberFormater.Time(data.UpgradeTimers[data.Lvl], "INSTANT");
 
 			// The profit per cycle is labelled /s, although it is not divided by CompletionTimer.
-			EarningRateText.text = "EARNINGS RATE: " + NumberFormater.Currency (Singleton<FactoriesManager>.Instance.CalculateFactoryProfit(data, 1)) + "/s";
+			EarningRateText.text = "EARNINGS RATE: " + NumberFormater.Currency (FactoriesManager.Instance.CalculateFactoryProfit(data, 1)) + "/s";
 
             MaxCapacityText.text = "MAX CAPACITY: " + NumberFormater.Currency(data.BaseFactoryCapacity[data.Lvl + 1]);
 
@@ -50,11 +50,11 @@ namespace EvnoTra
 
         public void UpgradeFactory()
         {
-            Singleton<FactoriesManager>.Instance.UpgradeFactory(factoryData);
+            FactoriesManager.Instance.UpgradeFactory(factoryData);
             // Notifies the swipable UI even if UpgradeFactory did not start because of cost.
-            Singleton<UISwipablesManager>.Instance.FactoryUpgradeStarted(factoryData.ID);
+            UISwipablesManager.Instance.FactoryUpgradeStarted(factoryData.ID);
 
-			Singleton<AudioManager>.Instance.PlayBuy();
+			AudioManager.Instance.PlayBuy();
 
             ClosePanel();
         }

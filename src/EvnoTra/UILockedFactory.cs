@@ -36,7 +36,7 @@ namespace EvnoTra
 
         public void Unlock()
         {
-            Singleton<FactoriesManager>.Instance.Unlock(factoryData);
+            FactoriesManager.Instance.Unlock(factoryData);
 
             UpdateLockedPanel();
         }

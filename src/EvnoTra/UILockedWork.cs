@@ -34,7 +34,7 @@ namespace EvnoTra
 
         public void Unlock()
         {
-            Singleton<FactoriesManager>.Instance.Unlock(JobData);
+            FactoriesManager.Instance.Unlock(JobData);
 
             UpdateLockedPanel();
         }

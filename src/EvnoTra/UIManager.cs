@@ -39,13 +39,13 @@ namespace EvnoTra
             ResourceBText.text = Mathf.Floor((float)GameManager.CurrentResourceB) + "/" + GameManager.MaxResourceB.ToString("0");
             EarningsPerSecondText.text = NumberFormater.Currency(GameManager.EarningsPerSecond) + "/s";
 
-            Singleton<UIFactoriesManager>.Instance.UpdateUIs();
-            Singleton<UISwipablesManager>.Instance.UpdateUIs();
+            UIFactoriesManager.Instance.UpdateUIs();
+            UISwipablesManager.Instance.UpdateUIs();
 
             foreach (WatchAdBar adBar in AdBars)
-                adBar.UpdateAd(Singleton<AdsDisplyManager>.Instance.IsAdLoaded());
+                adBar.UpdateAd(AdsDisplyManager.Instance.IsAdLoaded());
 
-            Singleton<UIProgressManager>.Instance.ProgressGained();
+            UIProgressManager.Instance.ProgressGained();
         }
     }
 }

@@ -55,7 +55,7 @@ namespace EvnoTra
                     break;
                 case RewardType.SkillExp:
                     // Shows a skill name instead of an amount. Index must be within SkillNames.
-                    RewardAdmount.text = "+" + Singleton<QuestDataManager>.Instance.SkillNames[Data.Index];
+                    RewardAdmount.text = "+" + QuestDataManager.Instance.SkillNames[Data.Index];
                     break;
                 case RewardType.QuestTime:
                     // This label is fixed and does not depend on Amount.

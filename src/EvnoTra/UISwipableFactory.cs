@@ -89,8 +89,8 @@ namespace EvnoTra
 
             
             ShopUpgradeButton.interactable = CanBuy(shopFactoryData);
-            ShopUpgradeCost.text = NumberFormater.Currency(Singleton<FactoriesManager>.Instance.GetNextFactoryCost(shopFactoryData));
-            ShopEarningsRate.text = NumberFormater.Currency(Singleton<FactoriesManager>.Instance.CalculateProfitPerSecond(shopFactoryData));
+            ShopUpgradeCost.text = NumberFormater.Currency(FactoriesManager.Instance.GetNextFactoryCost(shopFactoryData));
+            ShopEarningsRate.text = NumberFormater.Currency(FactoriesManager.Instance.CalculateProfitPerSecond(shopFactoryData));
 			
             if (factoryData.Upgrading)
             {
@@ -99,8 +99,8 @@ namespace EvnoTra
                 BuildingBar.fillAmount = factoryData.UpgradeTimer / factoryData.UpgradeTimers[factoryData.Lvl];
                 BuildingTime.text = NumberFormater.Time(GetRemainingUpgradeTime(), "COMPLETED");
 
-                FinishWithGemsButton.interactable = GameManager.CurrentGems >= Singleton<FactoriesManager>.Instance.GetFinishWithGemsPrice(factoryData);
-                GemsCostToFinish.text = Singleton<FactoriesManager>.Instance.GetFinishWithGemsPrice(factoryData).ToString();
+                FinishWithGemsButton.interactable = GameManager.CurrentGems >= FactoriesManager.Instance.GetFinishWithGemsPrice(factoryData);
+                GemsCostToFinish.text = FactoriesManager.Instance.GetFinishWithGemsPrice(factoryData).ToString();
 
                 FactoryImage.gameObject.SetActive(false);
 
@@ -113,7 +113,7 @@ namespace EvnoTra
 
         public void OnFactoryTap()
         {
-            Singleton<FactoriesManager>.Instance.FactoryTapped(factoryData);
+            FactoriesManager.Instance.FactoryTapped(factoryData);
         }
 
         private float GetRemainingUpgradeTime()
@@ -125,35 +125,35 @@ namespace EvnoTra
         {
             // true bursts the shop's per-cycle profit, false the main factory's.
             if (showInRootFactory)
-                ShopBurster.BurstIcons(Singleton<FactoriesManager>.Instance.CalculateFactoryProfit(shopFactoryData), 1);
+                ShopBurster.BurstIcons(FactoriesManager.Instance.CalculateFactoryProfit(shopFactoryData), 1);
             else
-                MainBurster.BurstIcons(Singleton<FactoriesManager>.Instance.CalculateFactoryProfit(factoryData), 1);
+                MainBurster.BurstIcons(FactoriesManager.Instance.CalculateFactoryProfit(factoryData), 1);
         }
 
         public void OpenUpgradePanel()
         {
-            Singleton<UISwipablesManager>.Instance.OpenUpgradePanel(factoryData);
+            UISwipablesManager.Instance.OpenUpgradePanel(factoryData);
         }
 
         public void CollectCurrency()
         {
-            Singleton<FactoriesManager>.Instance.GatherFactoryCurrency(factoryData);
+            FactoriesManager.Instance.GatherFactoryCurrency(factoryData);
         }
 
         public bool CanBuy(FactoryData data)
         {
-            return GameManager.CurrentBalance >= Singleton<FactoriesManager>.Instance.GetNextFactoryCost(data);
+            return GameManager.CurrentBalance >= FactoriesManager.Instance.GetNextFactoryCost(data);
         }
         
         public void UpgradeShop()
         {
             if (CanBuy(shopFactoryData))
-                Singleton<FactoriesManager>.Instance.BuyFactories(shopFactoryData);
+                FactoriesManager.Instance.BuyFactories(shopFactoryData);
         }
 
         public void FinishWithGems()
         {
-            Singleton<FactoriesManager>.Instance.FinishUpgradeWithGems(factoryData);
+            FactoriesManager.Instance.FinishUpgradeWithGems(factoryData);
         }
 
         public void UpgradingStarted()

@@ -35,7 +35,7 @@ namespace EvnoTra
 			// Exactly 12 cards are created, so FDs and CityBackgrounds need at least 12 entries.
 			// List index equals FDs index, which must match FactoryData.ID.
 			for (int i = 0; i < 12; i++)
-				CreateWorkUIs(Singleton<FactoriesManager>.Instance.FDs[i], i);
+				CreateWorkUIs(FactoriesManager.Instance.FDs[i], i);
 		}
 
 		private void CreateWorkUIs(FactoryData data, int backgroundIndex)
@@ -71,7 +71,7 @@ namespace EvnoTra
 				FactoriesPanel.GetComponent<RectTransform>().DOLocalMoveX(TargetPosition, .5f);
 				LockedsPanel.GetComponent<RectTransform>().DOLocalMoveX(TargetPosition, .5f);
 				GameManager.CurrentlyChosenWork = curr + 1;
-				Singleton<AudioManager>.Instance.PlayNextWork();
+				AudioManager.Instance.PlayNextWork();
 			}
 		}
 
@@ -85,7 +85,7 @@ namespace EvnoTra
 				LockedsPanel.GetComponent<RectTransform>().DOLocalMoveX(TargetPosition, .5f);
 				GameManager.CurrentlyChosenWork = curr - 1;
 
-				Singleton<AudioManager>.Instance.PlayNextWork();
+				AudioManager.Instance.PlayNextWork();
 			}
 		}
 

@@ -39,12 +39,12 @@ namespace EvnoTra
         /// </summary>
         public void UpgradeFactoryMultiplier()
         {
-            Singleton<FactoriesManager>.Instance.UpgradeMultiplier(FD, currentUpgrade);
+            FactoriesManager.Instance.UpgradeMultiplier(FD, currentUpgrade);
         }
 
         public void AutomateFactory()
         {
-            Singleton<FactoriesManager>.Instance.Automate(FD);
+            FactoriesManager.Instance.Automate(FD);
         }
 
         private void SetAutomate()

@@ -67,7 +67,7 @@ namespace EvnoTra
                 // Each purchase adds one Multiplayer step to GameManager.MaxResourceB.
                 if(Data.UpgradeType == Upgrade.MaxResourceB)
                 {
-                    Singleton<UpgradesManager>.Instance.AddMaxResourceB(Data);
+                    UpgradesManager.Instance.AddMaxResourceB(Data);
                 }
             }
         }

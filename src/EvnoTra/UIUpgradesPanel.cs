@@ -27,7 +27,7 @@ namespace EvnoTra
         public void InitializePanel()
         {
             upgradeTabs = new List<UIUpgradeTab>();
-            foreach(UpgradesData data in Singleton<UpgradesManager>.Instance.AllUpgrades)
+            foreach(UpgradesData data in UpgradesManager.Instance.AllUpgrades)
             {
                 // Passing false keeps the prefab's local layout under the parent.
                 UIUpgradeTab newTab = Instantiate(UpgradeTab, ParentTransform, false);

@@ -36,16 +36,16 @@ namespace EvnoTra
         public void StartWork()
         {
             // The manager clears Running on every other workplace, so only this job stays running.
-            Singleton<WorkManager>.Instance.StarNewJob(JobData);
-            Singleton<UIWorksManager>.Instance.SetStopWorkButton(this);
-            Singleton<AudioManager>.Instance.PlayClick();
-            Singleton<TutorialManager>.Instance.ActivateStep("workSystem");
+            WorkManager.Instance.StarNewJob(JobData);
+            UIWorksManager.Instance.SetStopWorkButton(this);
+            AudioManager.Instance.PlayClick();
+            TutorialManager.Instance.ActivateStep("workSystem");
         }
         public void StopWork()
         {
-            Singleton<WorkManager>.Instance.StopJob(JobData);
-            Singleton<UIWorksManager>.Instance.SetStartWorkingButtons();
-            Singleton<AudioManager>.Instance.PlayClick();
+            WorkManager.Instance.StopJob(JobData);
+            UIWorksManager.Instance.SetStartWorkingButtons();
+            AudioManager.Instance.PlayClick();
         }
         public void SetWorkingButton(bool value)
         {
@@ -65,7 +65,7 @@ namespace EvnoTra
 
         public void WorkTap()
         {
-            Singleton<WorkManager>.Instance.WorkTapped();
+            WorkManager.Instance.WorkTapped();
         }
     }
 }

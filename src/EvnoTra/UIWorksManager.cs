@@ -36,7 +36,7 @@ namespace EvnoTra
             // need at least five entries.
             for (int i = 0; i < 5; i++)
             {
-                CreateWorkUIs(Singleton<WorkManager>.Instance.WorkplacesData[i], i);
+                CreateWorkUIs(WorkManager.Instance.WorkplacesData[i], i);
             }
 
             // If several workplaces load as running, the last one wins as the chosen slot.
@@ -134,7 +134,7 @@ namespace EvnoTra
                 ClothesPanel.GetComponent<RectTransform>().DOLocalMoveX(TargetPosition, 0.5f);
                 LockedsPanel.GetComponent<RectTransform>().DOLocalMoveX(TargetPosition, 0.5f);
                 GameManager.CurrentlyChosenWork = currentWork + 1;
-                Singleton<AudioManager>.Instance.PlayNextWork();
+                AudioManager.Instance.PlayNextWork();
             }
         }
         public void MoveLeft()
@@ -148,7 +148,7 @@ namespace EvnoTra
                 LockedsPanel.GetComponent<RectTransform>().DOLocalMoveX(TargetPosition, 0.5f);
 
                 GameManager.CurrentlyChosenWork = currentWork - 1;
-                Singleton<AudioManager>.Instance.PlayNextWork();
+                AudioManager.Instance.PlayNextWork();
             }
         }
 

@@ -59,7 +59,7 @@ namespace EvnoTra
         {
             // Adds one level's worth per call, so it is called once per level bought.
             GameManager.MaxResourceB += data.Multiplayer; 
-            Singleton<StatsManager>.Instance.AddValue(StatType.MaxResourceB, data.Multiplayer);
+            StatsManager.Instance.AddValue(StatType.MaxResourceB, data.Multiplayer);
         }
     }
 

@@ -27,7 +27,7 @@ namespace EvnoTra
         private bool AdAvalible;
         public void WatchAd()
         {
-            Singleton<RewardManager>.Instance.WatchRewardedAd(AdReward, AdIndex);
+            RewardManager.Instance.WatchRewardedAd(AdReward, AdIndex);
         }
 
         /// <summary>
