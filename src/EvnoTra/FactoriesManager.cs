@@ -164,9 +164,7 @@ namespace EvnoTra
         /// Lvl+1. Example: base 10, count 3, multiplier 2 gives 60 per cycle.
         /// </summary>
         public double CalculateFactoryProfit(FactoryData data, int modifier = 0) {
-			var calculated = data.BaseFactoryProfit[data.Lvl + modifier] * data.FactoryCount * data.FactoryUpgradesMultiplier;
-
-            return calculated;
+			return data.BaseFactoryProfit[data.Lvl + modifier] * data.FactoryCount * data.FactoryUpgradesMultiplier;
         }//samo racunamo koliki je profit 
 
         /// <summary>
@@ -308,9 +306,7 @@ namespace EvnoTra
         {
 			double k = Math.Pow(data.FactoryCostMultipler, data.FactoryCount) * (Math.Pow(data.FactoryCostMultipler, NumberofStores) -1);
 
-			double res = data.BaseFactoryCost * (k / (data.FactoryCostMultipler - 1));
-
-            return res;
+			return data.BaseFactoryCost * (k / (data.FactoryCostMultipler - 1));
         }
 
         /// <summary>

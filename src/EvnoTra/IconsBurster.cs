@@ -119,9 +119,7 @@ namespace EvnoTra
 
         private Vector3 SpawnPostion()
         {
-            Vector3 postion = new Vector3();
-
-            postion = transform.position;
+            Vector3 postion = transform.position;
 
             // Integer Random.Range excludes its maximum, so offsets span -XMinusSpawn to XSpawn-1.
             postion.x += Random.Range(-XMinusSpawn, XSpawn);

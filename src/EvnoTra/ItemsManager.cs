@@ -69,7 +69,7 @@ namespace EvnoTra
             // and takes its share from the lowest bands.
             float roll = Random.Range(0f, 100f);
 
-            if (roll <= RareRollChance + (1.0 * UpgradesManager.Instance.UpgradeValue(Upgrade.RareRollChance)))
+            if (roll <= RareRollChance + UpgradesManager.Instance.UpgradeValue(Upgrade.RareRollChance))
             {
                 int index = Random.Range(0, RareRolls.Length);
                 AddItem(RareRolls[index]);

@@ -113,7 +113,7 @@ namespace EvnoTra {
         void CalculateRoundResult() {
             // roundMaxPoints counts correct buttons over every panel in the round. It is nonzero
             // whenever a panel was shown, because SetNewButtons always yields at least one.
-            float completionPercent = (float)roundPoints / (float)roundMaxPoints;
+            float completionPercent = (float)roundPoints / roundMaxPoints;
 
             if (completionPercent >= questData.GreatResultLevel)
                 GoodRound();

@@ -14,7 +14,7 @@ namespace EvnoTra
         {
             tap = false;
 
-            if (UnityEngine.Input.GetKeyDown(KeyCode.LeftArrow))
+            if (Input.GetKeyDown(KeyCode.LeftArrow))
             {
                 UISwipablesManager.Instance.MoveLeft();
             }

@@ -30,8 +30,8 @@ namespace EvnoTra {
 
 
         void Start() {
-            textFadeIn = DG.Tweening.DOTween.Sequence();
-            textFadeOut = DG.Tweening.DOTween.Sequence();
+            textFadeIn = DOTween.Sequence();
+            textFadeOut = DOTween.Sequence();
         }
 
         /// <summary>
@@ -126,13 +126,13 @@ namespace EvnoTra {
         /// tweens; the text is scaled after its fade.
         /// </summary>
         void FadeInText() {
-            textFadeIn = DG.Tweening.DOTween.Sequence();
+            textFadeIn = DOTween.Sequence();
             textFadeIn.Append(RoundText.DOFade(1, 1));
             textFadeIn.Insert(1, RoundText.gameObject.transform.DOScale(new Vector3(2, 2, 2), 1));
         }
 
         void FadeOutText() {
-            textFadeOut = DG.Tweening.DOTween.Sequence();
+            textFadeOut = DOTween.Sequence();
             textFadeOut.Append(RoundText.DOFade(0, 0.8f));
             textFadeOut.Insert(1, RoundText.gameObject.transform.DOScale(new Vector3(0.5f, 0.5f, 0.5f), 1));
         }

@@ -30,7 +30,7 @@ namespace EvnoTra
         public void UpdateUI()
         {
             // Float division gives the fill ratio, for example level 3 of 10 gives 0.3.
-            ProgressBar.fillAmount = (float)Data.Lvl / (float)Data.MaxLvl;
+            ProgressBar.fillAmount = (float)Data.Lvl / Data.MaxLvl;
 
             // Other types show a percentage, for example Lvl 3 with Multiplayer 0.05 gives "+15%".
             // MaxResourceB shows the raw sum.
@@ -42,7 +42,7 @@ namespace EvnoTra
             // Costs is indexed by Lvl, so it needs an entry for every level below MaxLvl.
             if (Data.Lvl < Data.MaxLvl)
             {
-                UpgradeCost.text = EvnoTra.NumberFormater.Currency(Data.Costs[Data.Lvl], 1);
+                UpgradeCost.text = NumberFormater.Currency(Data.Costs[Data.Lvl], 1);
                  BuyButton.interactable = CanAfford();
                 UpgradeBox.SetActive(true);
                 MaxLvlBox.SetActive(false);
