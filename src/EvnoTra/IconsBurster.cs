@@ -76,12 +76,12 @@ namespace EvnoTra
             {
                 PopulateIcons();
             }
-            int a = 0;
+            int shownIcons = 0;
             int i = 0;
 
             // i advances only past busy icons; after an icon is activated the same index is
             // checked again, finds it busy and moves on.
-            while (a < amount && i < iconsList.Count)
+            while (shownIcons < amount && i < iconsList.Count)
             {
 
                 if (!iconsList[i].isActiveAndEnabled)
@@ -107,7 +107,7 @@ namespace EvnoTra
                     iconsList[i].transform.position = SpawnPostion();
 
                     iconsList[i].gameObject.SetActive(true);
-                    a++;
+                    shownIcons++;
                 }
                 else
                 {

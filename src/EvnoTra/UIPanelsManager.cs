@@ -166,9 +166,9 @@ namespace EvnoTra
             }
         }
 
-        public void OpenPanelWithString(string myString)
+        public void OpenPanelWithString(string panelName)
         {
-            PanelType type = (PanelType)System.Enum.Parse(typeof(PanelType), myString);
+            PanelType type = (PanelType)System.Enum.Parse(typeof(PanelType), panelName);
             OpenPanel(type);
         }
     }

@@ -35,10 +35,10 @@ namespace EvnoTra
 			// Exactly 12 cards are created, so FDs and CityBackgrounds need at least 12 entries.
 			// List index equals FDs index, which must match FactoryData.ID.
 			for (int i = 0; i < 12; i++)
-				CreateWorkUIs(FactoriesManager.Instance.FDs[i], i);
+				CreateFactoryUIs(FactoriesManager.Instance.FDs[i], i);
 		}
 
-		private void CreateWorkUIs(FactoryData data, int backgroundIndex)
+		private void CreateFactoryUIs(FactoryData data, int backgroundIndex)
 		{
 			UISwipableFactory factory = Instantiate(FactoryUIPrefab, FactoriesPanel.transform);
 			factory.SetUI(data, data.ConnectedFactory);
